@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+
+namespace GoogleMaps.Common {
+  public partial class WeightedLocation {
+    public LatLng Location {
+      get;
+      private set;
+    }
+    
+    public double Weight {
+      get;
+      private set;
+    }
+
+    public WeightedLocation() {}
+    
+    public WeightedLocation(LatLng location) : this(location, 1.0) {}
+
+    /// <summary>
+    /// A missing Location yields null latitude and longitude rather than throwing; weight is always
+    /// included.
+    /// </summary>
+    public IDictionary<string, object> ToScriptObject() {
+      return new Dictionary<string, object> {
+        {"latitude", Location?.Latitude},
+        {"longitude", Location?.Longitude},
+        {"weight", Weight}
+      };
+    }
+  }
+}
