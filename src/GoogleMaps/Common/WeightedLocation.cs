@@ -16,6 +16,13 @@ namespace GoogleMaps.Common {
     
     public WeightedLocation(LatLng location) : this(location, 1.0) {}
 
+    public WeightedLocation(LatLng location, double weight) {
+      Location = location;
+      Weight = weight;
+    }
+
+    public WeightedLocation(double latitude, double longitude, double weight) : this(new LatLng(latitude, longitude), weight) {}
+
     /// <summary>
     /// A missing Location yields null latitude and longitude rather than throwing; weight is always
     /// included.
