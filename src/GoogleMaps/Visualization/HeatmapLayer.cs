@@ -8,6 +8,8 @@ using System.Web.UI;
 using GoogleMaps.Common;
 using GoogleMaps.UI;
 
+[assembly: WebResource("GoogleMaps.Visualization.HeatmapLayer.js", "text/javascript")]
+
 namespace GoogleMaps.Visualization
 {
 	[ToolboxData(@"<{0}:GoogleCircle runat=server></{0}:GoogleCircle>")]
@@ -16,7 +18,7 @@ namespace GoogleMaps.Visualization
 	public sealed class HeatmapLayer : DataBoundExtenderControl
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private IList<WeightedLocation> locations;
+		private IList<WeightedLocation> locations = new List<WeightedLocation>();
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private string dataLatitudeField;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -26,7 +28,7 @@ namespace GoogleMaps.Visualization
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private bool? dissipating;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private List<CssColor> gradient;
+		private List<CssColor> gradient = new List<CssColor>();
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private double? maxIntensity;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
