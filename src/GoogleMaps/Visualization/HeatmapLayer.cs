@@ -219,8 +219,6 @@ namespace GoogleMaps.Visualization
 
 		protected override void PerformSelect()
 		{
-			base.PerformSelect();
-
 			// OnDataBinding is raised exactly once per select. Without a DataSourceID it is raised
 			// here, before the select; with one it is raised in ProcessData, once the data has
 			// arrived.
