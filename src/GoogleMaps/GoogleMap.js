@@ -20,4 +20,4 @@ GoogleMaps.GoogleMap.prototype = {
 
 GoogleMaps.GoogleMap.registerClass("GoogleMaps.GoogleMap", Sys.UI.Control);
 
-if (typeof (Sys) !== "undefined") Sys.Application.notifyScriptLoaded();
+Sys.Application.notifyScriptLoaded();

@@ -36,4 +36,4 @@ GoogleMaps.Visualization.HeatmapLayer.prototype = {
 
 GoogleMaps.Visualization.HeatmapLayer.registerClass("GoogleMaps.Visualization.HeatmapLayer", Sys.UI.Behavior);
 
-if (typeof (Sys) !== "undefined") Sys.Application.notifyScriptLoaded();
+Sys.Application.notifyScriptLoaded();
