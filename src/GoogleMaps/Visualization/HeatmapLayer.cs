@@ -12,7 +12,7 @@ using GoogleMaps.UI;
 
 namespace GoogleMaps.Visualization
 {
-	[ToolboxData(@"<{0}:GoogleCircle runat=server></{0}:GoogleCircle>")]
+	[ToolboxData(@"<{0}:HeatmapLayer runat=server></{0}:HeatmapLayer>")]
 	[PersistChildren(true)]
 	[TargetControlType(typeof(GoogleMap))]
 	public sealed class HeatmapLayer : DataBoundExtenderControl
