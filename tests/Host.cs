@@ -4,6 +4,9 @@ using System.Threading;
 using System.Web;
 using System.Web.Hosting;
 
+// Pages rendered at once by tests in parallel sometimes come back empty, so tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace GoogleMaps.Tests
 {
 	/// <summary>
