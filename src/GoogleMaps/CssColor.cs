@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 namespace GoogleMaps
 {
 	/// <summary>
@@ -9,6 +8,6 @@ namespace GoogleMaps
 		/// <summary>
 		/// Value can be null; the setter accepts any string unchecked.
 		/// </summary>
-		public string Value { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+		public string Value { get; set; }
 	}
 }
