@@ -156,9 +156,7 @@ namespace GoogleMaps.Visualization
 		{
 			// The script is loaded as an embedded resource of the assembly that holds this
 			// control.
-			var fullName = GetType().Assembly.FullName;
-
-			yield return new ScriptReference("GoogleMaps.Visualization.HeatmapLayer.js", fullName);
+			yield return new ScriptReference("GoogleMaps.Visualization.HeatmapLayer.js", GetType().Assembly.FullName);
 		}
 
 		protected override void OnInit(EventArgs e)
@@ -213,7 +211,7 @@ namespace GoogleMaps.Visualization
 				this.locations.Add(new WeightedLocation(
 					(double)DataBinder.Eval(item, this.DataLatitudeField),
 					(double)DataBinder.Eval(item, this.DataLongitudeField),
-					useWeightField ? (double)DataBinder.Eval(item, this.DataWeightField) : (double)1.0));
+					useWeightField ? (double)DataBinder.Eval(item, this.DataWeightField) : 1.0));
 			}
 		}
 
@@ -236,10 +234,8 @@ namespace GoogleMaps.Visualization
 
 		private void ProcessData(IEnumerable enumerable)
 		{
-			var isBoundUsingDataSourceID = IsBoundUsingDataSourceID;
-
 			// This pairs with the check in PerformSelect so that the event is not raised twice.
-			if (isBoundUsingDataSourceID)
+			if (IsBoundUsingDataSourceID)
 				OnDataBinding(EventArgs.Empty);
 
 			PerformDataBinding(enumerable);
