@@ -127,8 +127,7 @@ namespace GoogleMaps.Visualization
 			// The client behaviour is attached to the map's rendered element, not to this control.
 			var descriptor = new ScriptBehaviorDescriptor("GoogleMaps.Visualization.HeatmapLayer", targetControl.ClientID);
 
-			// If the list is null, null is sent instead of an empty array.
-			descriptor.AddProperty("locations", this.locations?.Select(x => x.ToScriptObject()));
+			descriptor.AddProperty("locations", this.locations.Select(x => x.ToScriptObject()));
 
 			// Only options that were set are sent, so the client keeps its own defaults for the
 			// rest.
