@@ -19,10 +19,7 @@ namespace Obfuscation
 		private bool exclude;
 		private bool applyToMembers;
 		private bool stripAfterObfuscation;
-		/// <summary>
-		/// Held as object but only ever set through SetFeature with a string.
-		/// </summary>
-		private object feature;
+		private string feature;
 
 		public bool GetExclude()
 		{
@@ -45,11 +42,11 @@ namespace Obfuscation
 		}
 
 		/// <summary>
-		/// The cast throws if the stored object is not a string. A null value reads back as null.
+		/// A null value reads back as null.
 		/// </summary>
 		public string GetFeature()
 		{
-			return (string)this.feature;
+			return this.feature;
 		}
 
 		public void SetFeature(string value)
